@@ -1,0 +1,212 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class J_Enemy : MonoBehaviour
+{
+    public int health;
+    public float speed;
+    public int damage;
+    public int spawnPlace;
+    public int meEgg;
+
+    public SpriteRenderer graphic;
+
+    public GameObject bullet;
+    public Transform bulletSpawn;
+
+
+    public bool moving;
+    public int lastLayer;
+    public int currentLayer;
+    public AudioClip soundClip;
+    public AudioClip deathClip;
+    public GameObject ghost;
+
+    public GameObject currentPlayer;
+
+    void Start()
+    {
+        moving = true;
+
+        // Enemies in lanes 2 and 3 walk left, so their sprite is mirrored.
+        if(spawnPlace == 2 || spawnPlace == 3)
+        {
+            graphic.flipX = true;
+        }
+
+        lastLayer = currentLayer;
+    }
+
+    /// <summary>
+    /// Damage is passed as a negative amount. Each call at zero or below counts a kill again and
+    /// adds 10 charge, so a body that is still dying can be counted twice.
+    /// </summary>
+    public void AdjustHealth(int _amount)
+    {
+        health += _amount;
+
+        if(health <= 0)
+        {
+            GetComponent<Animator>().SetBool("Die", true);
+            StartCoroutine(Died());
+            Instantiate(ghost, transform.position, Quaternion.identity);
+            K_SpawnManager.enemeiesLeftToKill--;
+
+            PlayAudio(deathClip);
+
+            K_EggMaster.charge += 10;
+        }
+    }
+
+    public void PlayAudio(AudioClip _clip)
+    {
+        FindObjectOfType<J_AudioManager>().CheckAudio(_clip);
+    }
+
+    IEnumerator Died()
+    {
+        yield return new WaitForSeconds(1);
+        Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// After the camera switches lanes, a stopped enemy in the new active lane within 10 units of
+    /// its egg is pushed 15 units back and walks again.
+    /// </summary>
+    private void OnLayerChange()
+    {
+        if (!moving && Vector3.Distance(transform.position, FindObjectOfType<K_EggMaster>().eggScripts[meEgg].transform.position) <= 10 && spawnPlace == K_CameraMovement.currentLayer)
+        {
+            Debug.Log("We are on the correct Layer");
+            if(spawnPlace == 0 || spawnPlace == 1)
+            {
+                transform.position -= new Vector3(15,0,0);
+                moving = true;
+            }else
+            {
+                transform.position += new Vector3(15, 0, 0);
+                moving = true;
+            }
+         
+        }
+    }
+
+    void Update()
+    {
+
+
+        // The layer is polled every frame, and OnLayerChange runs once for each change.
+        currentLayer = K_CameraMovement.currentLayer;
+ 
+        if(moving)
+        {
+            if(spawnPlace == 0 || spawnPlace == 1)
+            {
+                transform.position += Vector3.right * Time.deltaTime * speed;
+            }else
+            {
+                transform.position += Vector3.left * Time.deltaTime * speed;
+            }
+        }
+
+        if(currentLayer != lastLayer)
+        {
+            Debug.Log("Layer Changed");
+            lastLayer = currentLayer;
+            OnLayerChange();
+        }
+
+    }
+
+  
+
+
+    private void OnTriggerEnter2D(Collider2D _coll)
+    {
+        // Bullets pass through enemies.
+        if (_coll.gameObject.GetComponent<J_Bullet>())
+            return;
+
+        if (_coll.gameObject.CompareTag("Player"))
+        {
+            currentPlayer = _coll.gameObject;
+            Debug.Log("Player Hit");
+            GiveDamageToPlayer(damage);
+
+            moving = false;
+
+            GetComponent<Animator>().SetBool("Fight", true);
+        } else if (_coll.gameObject.CompareTag("Egg"))
+        {
+            // The egg check does not depend on i, so when the egg matches, the damage is dealt
+            // once for every entry in eggsAnimators.
+            for(int i = 0; i < FindObjectOfType<K_EggMaster>().eggsAnimators.Length; i++)
+            {
+                if(meEgg == _coll.gameObject.GetComponent<J_Egg>().eggInt)
+                {
+                    moving = false;
+                    GetComponent<Animator>().SetBool("Fight", true);
+
+                    Debug.Log("Egg Hit");
+
+                    GiveDamageToEgg(damage);
+                }
+            }
+           
+        }else if(_coll.gameObject.CompareTag("Death"))
+        {
+            // Touching a Death trigger sets health to exactly zero, which kills the enemy.
+            AdjustHealth(-health);
+        }
+    }
+
+    public void ShootRangedBullet()
+    {
+        GameObject tempBullet = Instantiate(bullet, bulletSpawn.position, Quaternion.identity);
+        J_Bullet tempBulletScript = tempBullet.GetComponent<J_Bullet>();
+
+
+        // A bullet moves three times as fast as its shooter and uses the shooter's lane and
+        // damage.
+        tempBulletScript.speed = speed * 3;
+        tempBulletScript.spawnPlace = spawnPlace;
+        tempBulletScript.damage = damage;
+    }
+
+    public void GiveDamageToPlayer(int _amount)
+    {
+        // Once the player's health reaches zero, the enemy stops fighting and walks on.
+        if(currentPlayer && currentPlayer.activeInHierarchy)
+        {
+            J_Player pScript = FindObjectOfType<J_Player>();
+
+            if (pScript.health > 0)
+            {
+                pScript.AdjustHealth(_amount);
+            }
+            else
+            {
+                moving = true;
+                GetComponent<Animator>().SetBool("Fight", false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The egg health is shared by all eggs. The damage field is used here, not the amount passed
+    /// in.
+    /// </summary>
+    public void GiveDamageToEgg(int _amount)
+    {
+        if (K_EggMaster.currentHealth > 0)
+        {
+            K_EggMaster.currentHealth -= damage;
+        }
+        else
+        {
+            moving = true;
+            GetComponent<Animator>().SetBool("Fight", false);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class K_TrophyRefrence : MonoBehaviour
+{
+    public Sprite[] tr;
+    public SpriteRenderer[] thrRenderer;
+
+    private int tToUnlock;
+
+        public void Start()
+    {
+        int level = PlayerPrefs.GetInt("Unlocked");
+        // The postfix increment means tToUnlock gets the saved value itself, which must be a valid
+        // index into tr.
+        tToUnlock = level++;
+
+       for(int i = 0; i < thrRenderer.Length; i++)
+        {
+              thrRenderer[i].sprite = tr[tToUnlock];
+        }
+      
+      
+
+    }
+
+
+
+}
