@@ -39,14 +39,14 @@ public class J_Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Damage is passed as a negative amount. Each call at zero or below counts a kill again and
-    /// adds 10 charge, so a body that is still dying can be counted twice.
+    /// Damage is passed as a negative amount. Only the hit that takes health to zero or below
+    /// counts the kill and adds 10 charge, so a body that is still dying is not counted again.
     /// </summary>
     public void AdjustHealth(int _amount)
     {
         health += _amount;
 
-        if(health <= 0)
+        if(health <= 0 && health - _amount > 0)
         {
             GetComponent<Animator>().SetBool("Die", true);
             StartCoroutine(Died());
@@ -132,26 +132,23 @@ public class J_Enemy : MonoBehaviour
         {
             currentPlayer = _coll.gameObject;
             Debug.Log("Player Hit");
-            GiveDamageToPlayer(damage);
 
             moving = false;
 
             GetComponent<Animator>().SetBool("Fight", true);
+
+            GiveDamageToPlayer(damage);
         } else if (_coll.gameObject.CompareTag("Egg"))
         {
-            // The egg check does not depend on i, so when the egg matches, the damage is dealt
-            // once for every entry in eggsAnimators.
-            for(int i = 0; i < FindObjectOfType<K_EggMaster>().eggsAnimators.Length; i++)
+            // Only the enemy's own egg stops it, and the damage is dealt once.
+            if(meEgg == _coll.gameObject.GetComponent<J_Egg>().eggInt)
             {
-                if(meEgg == _coll.gameObject.GetComponent<J_Egg>().eggInt)
-                {
-                    moving = false;
-                    GetComponent<Animator>().SetBool("Fight", true);
+                moving = false;
+                GetComponent<Animator>().SetBool("Fight", true);
 
-                    Debug.Log("Egg Hit");
+                Debug.Log("Egg Hit");
 
-                    GiveDamageToEgg(damage);
-                }
+                GiveDamageToEgg(damage);
             }
            
         }else if(_coll.gameObject.CompareTag("Death"))

@@ -141,12 +141,14 @@ public class J_Player : MonoBehaviour
 
     IEnumerator WaitAndSetAnimation(int _animationType)
     {
-        // The wait sits inside the loop, so each player animates one after another and the full
-        // run takes one clip length per player.
+        // Every player animates at once for one clip length.
         for (int i = 0; i < players.Length; i++)
         {
             players[i].GetComponent<Animator>().SetBool(playerAnimationsBools[_animationType], true);
-            yield return new WaitForSeconds(animationClips[_animationType].length);
+        }
+        yield return new WaitForSeconds(animationClips[_animationType].length);
+        for (int i = 0; i < players.Length; i++)
+        {
             players[i].GetComponent<Animator>().SetBool(playerAnimationsBools[_animationType], false);
         }
     }
