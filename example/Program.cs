@@ -37,10 +37,7 @@ while((line = Console.ReadLine()) != null)
                 Input.mousePosition = new Vector3(float.Parse(name), float.Parse(words.Length > 2 ? words[2] : ""), 0);
                 break;
             case "wait":
-                for(int i = (int)Math.Round(float.Parse(name) / Time.deltaTime); i > 0; i--)
-                {
-                    SceneManager.RunFrame();
-                }
+                SceneManager.Run(float.Parse(name));
                 Console.WriteLine(Status());
                 break;
             case "menu":

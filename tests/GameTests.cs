@@ -31,13 +31,7 @@ public class GameTests
         Run(0.1f);
     }
 
-    static void Run(float seconds)
-    {
-        for(int i = (int)System.Math.Round(seconds / Time.deltaTime); i > 0; i--)
-        {
-            SceneManager.RunFrame();
-        }
-    }
+    static void Run(float seconds) => SceneManager.Run(seconds);
 
     static void Tap(string name)
     {

@@ -105,6 +105,13 @@ namespace UnityEngine.SceneManagement
             Input.EndFrame();
         }
 
+        /// <summary>Runs the frames of the given seconds, rounded to whole frames.</summary>
+        public static void Run(float seconds)
+        {
+            for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0; i--)
+                RunFrame();
+        }
+
         static bool Runs(MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 
         static bool Overlap(BoxCollider2D a, BoxCollider2D b)
