@@ -23,7 +23,7 @@ public class J_DamageRadius : MonoBehaviour
 
     public AudioClip explosionSound;
 
-    bool canShoot;
+    bool explosionStarted;
 
     void Start()
     {
@@ -64,19 +64,19 @@ public class J_DamageRadius : MonoBehaviour
             // it plays the sound and deals damage.
             yield return new WaitForSeconds(1);
             PlayAudio();
-            KAZOOOO();
+            Explode();
         }else
         {
             yield return new WaitForSeconds(0.02f);
             PlayAudio();
-            KAZOOOO();
+            Explode();
         }
     }
 
     /// <summary>
     /// Shrinks by 2 units per second until the size reaches 0.5, so a size 3 ball lives about 1.25
     /// seconds. Mines start to explode below size 3, fireballs below size 1, and the damage is
-    /// triggered only once because canShoot is set.
+    /// triggered only once because explosionStarted is set.
     /// </summary>
     IEnumerator Work()
     {
@@ -90,10 +90,10 @@ public class J_DamageRadius : MonoBehaviour
                 {
                     GetComponent<Animator>().SetBool("Explode", true);
 
-                    if (!canShoot)
+                    if (!explosionStarted)
                     {
                         StartCoroutine(WaitAndPlaySound());
-                        canShoot = true;
+                        explosionStarted = true;
                     }
                 }
             }
@@ -103,10 +103,10 @@ public class J_DamageRadius : MonoBehaviour
                 {
                     GetComponent<Animator>().SetBool("Explode", true);
 
-                    if (!canShoot)
+                    if (!explosionStarted)
                     {
                         StartCoroutine(WaitAndPlaySound());
-                        canShoot = true;
+                        explosionStarted = true;
                     }
                 }
             }
@@ -155,28 +155,26 @@ public class J_DamageRadius : MonoBehaviour
     /// Every enemy within damageRadius of this object's centre takes the damage. Mines then remove
     /// themselves after 0.7 seconds.
     /// </summary>
-    private void KAZOOOO()
+    private void Explode()
     {
-        J_Enemy[] j = FindObjectsOfType<J_Enemy>();
+        J_Enemy[] enemies = FindObjectsOfType<J_Enemy>();
 
-        foreach(J_Enemy i in j)
+        foreach(J_Enemy enemy in enemies)
         {
-            float tempFloat = Vector3.Distance(i.transform.position, transform.position);
-
-            if(tempFloat <= damageRadius)
+            if(Vector3.Distance(enemy.transform.position, transform.position) <= damageRadius)
             {
-                i.AdjustHealth(-damage);
+                enemy.AdjustHealth(-damage);
             }
         }
 
         if(!isFireBall)
         {
-            StartCoroutine(hebGeenZinMeer());
+            StartCoroutine(WaitAndDestroy());
         }
       
     }
 
-    IEnumerator hebGeenZinMeer()
+    IEnumerator WaitAndDestroy()
     {
         yield return new WaitForSeconds(0.7f);
         Destroy(gameObject);
