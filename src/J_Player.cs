@@ -27,18 +27,18 @@ public class J_Player : MonoBehaviour
 
     private void DestroyingLastCombat()
     {
-        J_DamageRadius[] j = FindObjectsOfType<J_DamageRadius>();
+        J_DamageRadius[] damageRadii = FindObjectsOfType<J_DamageRadius>();
 
-        for(int i = 0; i < j.Length; i++)
+        for(int i = 0; i < damageRadii.Length; i++)
         {
-            Destroy(j[i]);
+            Destroy(damageRadii[i]);
         }
     }
 
     public bool IsFireBall0()
     {
         // A new charge is allowed only after the release animation has reset this flag.
-        return canShootAgain ? true : false;
+        return canShootAgain;
     }
 
     private void Update()
@@ -90,10 +90,10 @@ public class J_Player : MonoBehaviour
         maxHealth = health;
 
         SetPlayerActive(K_CameraMovement.currentLayer);
-        SetHeatlhBar();
+        SetHealthBar();
     }
 
-    private void SetHeatlhBar()
+    private void SetHealthBar()
     {
         for (int i = 0; i < players.Length; i++)
         {
