@@ -58,21 +58,21 @@ public class J_CombatMaster : MonoBehaviour
             // 0 and 1, right of lanes 2 and 3.
             if(canSpawnFireBall)
             {
-                float tempStamp = 0;
+                float fireBallX = 0;
 
                 switch(indexOfField)
                 {
                     case 0:
-                        tempStamp = playerPositions[0].position.x - 3;
+                        fireBallX = playerPositions[0].position.x - 3;
                         break;
                     case 1:
-                        tempStamp = playerPositions[1].position.x - 3;
+                        fireBallX = playerPositions[1].position.x - 3;
                         break;
                     case 2:
-                        tempStamp = playerPositions[2].position.x + 3;
+                        fireBallX = playerPositions[2].position.x + 3;
                         break;
                     case 3:
-                        tempStamp = playerPositions[3].position.x + 3;
+                        fireBallX = playerPositions[3].position.x + 3;
                         break;
                 }
 
@@ -81,7 +81,7 @@ public class J_CombatMaster : MonoBehaviour
                     FindObjectOfType<J_Player>().SetAnimationCharge(1, false);
                 }
 
-                spawnedFireBall = Instantiate(fireBallPrefab, new Vector3(tempStamp, fireBallSpawn.position.y, 0), Quaternion.identity);
+                spawnedFireBall = Instantiate(fireBallPrefab, new Vector3(fireBallX, fireBallSpawn.position.y, 0), Quaternion.identity);
                 canSpawnFireBall = false;
             
             }
@@ -94,9 +94,9 @@ public class J_CombatMaster : MonoBehaviour
         {
             // Only one mine may be on the ground at a time; it lands at the mouse x and the ground
             // y.
-            GameObject[] j = GameObject.FindGameObjectsWithTag("Mine");
+            GameObject[] mines = GameObject.FindGameObjectsWithTag("Mine");
 
-            if(j.Length < 1)
+            if(mines.Length < 1)
             {
                 if (FindObjectOfType<J_Player>().health > 0)
                 {
