@@ -24,9 +24,9 @@ public class J_AudioManager : MonoBehaviour
     {
         // A fresh AudioSource per clip lets several sounds overlap; each is removed once its clip
         // length has passed.
-        AudioSource ts = gameObject.AddComponent<AudioSource>();
-        ts.PlayOneShot(_clip);
+        AudioSource source = gameObject.AddComponent<AudioSource>();
+        source.PlayOneShot(_clip);
 
-        Destroy(ts, _clip.length);
+        Destroy(source, _clip.length);
     }
 }

@@ -45,11 +45,11 @@ public class J_Bullet : MonoBehaviour
     {
         // Only hurts while health is above zero, so a player who is already dead takes no more
         // hits.
-        J_Player js = FindObjectOfType<J_Player>();
+        J_Player player = FindObjectOfType<J_Player>();
 
-        if(js.health > 0)
+        if(player.health > 0)
         {
-            js.AdjustHealth(_amount);
+            player.AdjustHealth(_amount);
         }
        
     }

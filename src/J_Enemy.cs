@@ -160,15 +160,14 @@ public class J_Enemy : MonoBehaviour
 
     public void ShootRangedBullet()
     {
-        GameObject tempBullet = Instantiate(bullet, bulletSpawn.position, Quaternion.identity);
-        J_Bullet tempBulletScript = tempBullet.GetComponent<J_Bullet>();
+        J_Bullet bulletScript = Instantiate(bullet, bulletSpawn.position, Quaternion.identity).GetComponent<J_Bullet>();
 
 
         // A bullet moves three times as fast as its shooter and uses the shooter's lane and
         // damage.
-        tempBulletScript.speed = speed * 3;
-        tempBulletScript.spawnPlace = spawnPlace;
-        tempBulletScript.damage = damage;
+        bulletScript.speed = speed * 3;
+        bulletScript.spawnPlace = spawnPlace;
+        bulletScript.damage = damage;
     }
 
     public void GiveDamageToPlayer(int _amount)
@@ -176,11 +175,11 @@ public class J_Enemy : MonoBehaviour
         // Once the player's health reaches zero, the enemy stops fighting and walks on.
         if(currentPlayer && currentPlayer.activeInHierarchy)
         {
-            J_Player pScript = FindObjectOfType<J_Player>();
+            J_Player player = FindObjectOfType<J_Player>();
 
-            if (pScript.health > 0)
+            if (player.health > 0)
             {
-                pScript.AdjustHealth(_amount);
+                player.AdjustHealth(_amount);
             }
             else
             {
