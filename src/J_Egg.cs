@@ -7,7 +7,7 @@ public class J_Egg : MonoBehaviour
 {
     public int eggInt;
 
-    private Animator specialAttack;
+    private Animator specialAttackAnimator;
     public AnimationClip specialAttackClip;
     public Transform shockWaveSpawn;
     public GameObject shockWave;
@@ -19,22 +19,22 @@ public class J_Egg : MonoBehaviour
     {
         // The Animator is looked up from shockWaveSpawn and its parents. If none is found,
         // SpecialAttack does nothing.
-        specialAttack = shockWaveSpawn.GetComponentInParent<Animator>();
+        specialAttackAnimator = shockWaveSpawn.GetComponentInParent<Animator>();
 
-        if(specialAttack)
+        if(specialAttackAnimator)
         {
-            specialAttack.SetBool("isPlaying", false);
+            specialAttackAnimator.SetBool("isPlaying", false);
         }
 
     }
 
     public void SpecialAttack()
     {
-        if(specialAttack)
+        if(specialAttackAnimator)
         {
             Debug.Log("SPECIAL ATTACK FROM " + gameObject.name); 
             Instantiate(shockWave, shockWaveSpawn.position, Quaternion.identity);
-            specialAttack.SetBool("isPlaying", true);
+            specialAttackAnimator.SetBool("isPlaying", true);
             PlayAudio();
 
             StartCoroutine(StopAnimation());
@@ -48,7 +48,7 @@ public class J_Egg : MonoBehaviour
 
     public void Break()
     {
-        Debug.Log(specialAttack);
+        Debug.Log(specialAttackAnimator);
       
 
         GetComponent<Animator>().SetBool("Break", true);
@@ -58,6 +58,6 @@ public class J_Egg : MonoBehaviour
     {
         // The playing flag is cleared halfway through the special attack clip's length.
         yield return new WaitForSeconds(specialAttackClip.length/2);
-        specialAttack.SetBool("isPlaying", false);
+        specialAttackAnimator.SetBool("isPlaying", false);
     }
 }
