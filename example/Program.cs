@@ -73,5 +73,5 @@ static string Status()
     string enemies = string.Join(" ", UnityEngine.Object.FindObjectsOfType<J_Enemy>()
         .Select(e => $"[lane {e.spawnPlace} x {e.transform.position.x:0.0} health {e.health}]"));
     return $"t {Time.time:0.00} | lane {K_CameraMovement.currentLayer} | player {player.health}/{player.maxHealth} | eggs {K_EggMaster.currentHealth}"
-        + $" | charge {K_EggMaster.charge} | left {K_SpawnManager.enemeiesLeftToKill} | enemies {enemies} | screen {(screen ? screen.name : "none")}";
+        + $" | charge {K_EggMaster.charge} | left {K_SpawnManager.enemiesLeftToKill} | enemies {enemies} | screen {(screen ? screen.name : "none")}";
 }

@@ -51,7 +51,7 @@ public class J_Enemy : MonoBehaviour
             GetComponent<Animator>().SetBool("Die", true);
             StartCoroutine(Died());
             Instantiate(ghost, transform.position, Quaternion.identity);
-            K_SpawnManager.enemeiesLeftToKill--;
+            K_SpawnManager.enemiesLeftToKill--;
 
             PlayAudio(deathClip);
 

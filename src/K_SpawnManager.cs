@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class K_SpawnManager : MonoBehaviour
 {
-    public static int enemeiesLeftToKill;
+    public static int enemiesLeftToKill;
 
     [Header("Wave")]
     public GameObject[] enemyPrefabs;
@@ -20,7 +20,7 @@ public class K_SpawnManager : MonoBehaviour
 
     public void StartWave()
     {
-        enemeiesLeftToKill = waveSize;
+        enemiesLeftToKill = waveSize;
         StartCoroutine(SpawnWave());
     }
 
@@ -53,7 +53,7 @@ public class K_SpawnManager : MonoBehaviour
     {
         // The count starts at the wave's size, so it reaches zero once all of the wave has spawned
         // and been killed. The level is saved only if it is higher than the one unlocked before.
-        if(!waveOver && enemeiesLeftToKill <= 0)
+        if(!waveOver && enemiesLeftToKill <= 0)
         {
             waveOver = true;
             winScreen.SetActive(true);

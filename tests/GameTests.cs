@@ -51,7 +51,7 @@ public class GameTests
     public void Wave_SpawnsLaneByLane_AndWalksToTheEgg()
     {
         Run(6);
-        Assert.Equal(8, K_SpawnManager.enemeiesLeftToKill);
+        Assert.Equal(8, K_SpawnManager.enemiesLeftToKill);
         Assert.Equal(new[] { 0, 1, 2, 3 }, Object.FindObjectsOfType<J_Enemy>().Select(e => e.meEgg));
         Assert.Equal(-40 + 4 * 6, Enemy(0).transform.position.x, 0);
         Assert.Equal(40 - 4 * 2, Enemy(2).transform.position.x, 0);
@@ -194,7 +194,7 @@ public class GameTests
         enemy.AdjustHealth(-5);
         Run(0.02f);
         Assert.Equal(10, K_EggMaster.charge);
-        Assert.Equal(7, K_SpawnManager.enemeiesLeftToKill);
+        Assert.Equal(7, K_SpawnManager.enemiesLeftToKill);
         Assert.Single(Object.FindObjectsOfType<J_Ghost>());
 
         Run(1.5f);
