@@ -41,9 +41,9 @@ public class K_SpawnManager : MonoBehaviour
             }
 
             int lane = i % spawnPoints.Length;
-            GameObject enemy = Instantiate(enemyPrefabs[i % enemyPrefabs.Length], spawnPoints[lane].position, Quaternion.identity);
-            enemy.GetComponent<J_Enemy>().spawnPlace = lane;
-            enemy.GetComponent<J_Enemy>().meEgg = lane;
+            J_Enemy enemy = Instantiate(enemyPrefabs[i % enemyPrefabs.Length], spawnPoints[lane].position, Quaternion.identity).GetComponent<J_Enemy>();
+            enemy.spawnPlace = lane;
+            enemy.meEgg = lane;
 
             FindObjectOfType<K_AlertHandler>().Alert(lane);
         }
